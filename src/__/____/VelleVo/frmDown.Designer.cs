@@ -162,7 +162,7 @@ namespace Ixtarix.DataTran.Win
             // 
             this.progressBar1.Location = new System.Drawing.Point(5, 6);
             this.progressBar1.Name = "progressBar1";
-            this.progressBar1.Size = new System.Drawing.Size(417, 23);
+            this.progressBar1.Size = new System.Drawing.Size(312, 23);
             this.progressBar1.TabIndex = 2;
             // 
             // lblType
