@@ -29,7 +29,7 @@ namespace Ixtarix.DataTran.Win
         internal static bool Login()
         {
             string strURL = ConfigurationManager.AppSettings["FacadeURL"];
-            Ixtarix.RCP.NET.NetAccesser objAccesser = new Ixtarix.RCP.NET.NetAccesser(strURL, strURL.ToUpper().StartsWith("HTTP") ? Ixtarix.RCP.NET.emLinkType.WebBase : Ixtarix.RCP.NET.emLinkType.WindowsBase);
+            Ixtarix.RCP.NET.NetAccesser objAccesser = Client.NewAccesser(strURL);
             Hashtable h = new Hashtable();
             h.Add("userCode", ConfigurationManager.AppSettings["UserCode"]);
             h.Add("pwd", ConfigurationManager.AppSettings["Password"]);

@@ -124,7 +124,10 @@ namespace Ixtarix.DataTran
             if (OnExecSchedule != null) OnExecSchedule(e);
         }
 
-        private static Ixtarix.RCP.NET.NetAccesser NewAccesser(string url)
+        /// <summary>
+        /// 按地址建访问器:http 开头时为 WebBase,否则为 WindowsBase
+        /// </summary>
+        internal static Ixtarix.RCP.NET.NetAccesser NewAccesser(string url)
         {
             return new Ixtarix.RCP.NET.NetAccesser(url, url.ToUpper().StartsWith("HTTP") ? Ixtarix.RCP.NET.emLinkType.WebBase : Ixtarix.RCP.NET.emLinkType.WindowsBase);
         }
