@@ -35,10 +35,14 @@ namespace Ixtarix.DataTran.Tests
         [Fact]
         public void StartListsSchemeAndEnabledTasks()
         {
+            Sql("001", "Update t_Set Set FSockServer = 'LOCALHOST', FHeadAccount = '009' Where FID = 2");
             using (frmDown form = Open())
             {
                 Assert.Equal("LOCALHOST[总部]", Field<ComboBox>(form, "cmbSchema").Text);
                 Assert.Equal(new[] { "1", "2" }, TaskIds(form));
+                //登录失败的方案不留前一方案的任务
+                Field<ComboBox>(form, "cmbSchema").SelectedIndex = 1;
+                Assert.Empty(TaskIds(form));
             }
         }
 
@@ -53,6 +57,7 @@ namespace Ixtarix.DataTran.Tests
             }
             Assert.Equal("1苹果3.5|2梨'子2.25|3香蕉", Sql("001", "Select group_concat(FItemID || FName || ifnull(FPrice, ''), '|') From t_Item"));
             Assert.Equal("1,3", Sql("001", "Select group_concat(FID) From t_Stock"));
+            Assert.Equal("2026-12-11 10:20:30.456 00FF", Sql("001", "Select FDate || ' ' || hex(FImage) From t_Item Where FItemID = 1"));
         }
 
         [Theory]

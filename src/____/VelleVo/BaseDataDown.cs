@@ -68,6 +68,7 @@ namespace Ixtarix.DataTran.Win
                     UserGuid = objServerAccesser.UserGuid;
                 if (UserGuid.Length > 0)
                     objServerAccesser.DoPostBack("login", "", "unlogin", UserGuid);
+                dataGrid.DataSource = null;
                 string strSQL = "";
                 long schemeId;
                 if (!long.TryParse(((DataRowView)cmbSchema.SelectedItem)[0].ToString(), out schemeId)) return;

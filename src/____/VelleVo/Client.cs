@@ -140,6 +140,10 @@ namespace Ixtarix.DataTran
             if (value == null || value is DBNull) return "NULL";
             if (value is byte || value is short || value is int || value is long || value is float || value is double || value is decimal)
                 return Convert.ToString(value, CultureInfo.InvariantCulture);
+            if (value is DateTime)
+                return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'";
+            if (value is byte[])
+                return "X'" + BitConverter.ToString((byte[])value).Replace("-", "") + "'";
             return "'" + Convert.ToString(value, CultureInfo.InvariantCulture).Replace("'", "''") + "'";
         }
     }
