@@ -62,7 +62,6 @@ namespace Ixtarix.DataTran.Win
             try
             {
                 if (cmbSchema.SelectedItem == null) return;
-                if ((DataRowView)cmbSchema.SelectedItem == null) return;
                 string UserGuid = "";
                 if (objServerAccesser != null)
                     UserGuid = objServerAccesser.UserGuid;
@@ -112,9 +111,8 @@ namespace Ixtarix.DataTran.Win
                 objServerAccesser.UserName = objTable.Rows[0]["FHeadUser"].ToString();
                 objServerAccesser.Password = objTable.Rows[0]["FHeadPass"].ToString();
                 objServerAccesser.DataBaseNumber = objTable.Rows[0]["FHeadAccount"].ToString();
-                object uid = objServerAccesser.DoPostBack("login", "", "login", h);
+                Hashtable Info = objServerAccesser.DoPostBack("login", "", "login", h) as Hashtable;
                 if (objServerAccesser.HasError) return;
-                Hashtable Info = uid as Hashtable;
                 if (Info.Count == 0)
                 {
                     return;
